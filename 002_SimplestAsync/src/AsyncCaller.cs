@@ -7,9 +7,10 @@ namespace SimplestAsync
     public class AsyncCaller
     {
         /// <summary>
-        /// Async void: callers cannot await this, and its exceptions escape uncaught.
+        /// Waits until the first of the given tasks has finished; an empty list faults the
+        /// returned task with an ArgumentException.
         /// </summary>
-        public async void GetTaskAsync(List<Task> tasks)
+        public async Task GetTaskAsync(List<Task> tasks)
         {
            var finishedTask = await TaskEx.WhenAny(tasks);
         }
