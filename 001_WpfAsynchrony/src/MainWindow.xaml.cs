@@ -38,7 +38,15 @@ public partial class MainWindow : Window
             WebClient client = new WebClient();
             client.DownloadStringCompleted += delegate (object o, DownloadStringCompletedEventArgs e)
             {
-                builder.Append(e.Result);
+                client.Dispose();
+                if (e.Error == null)
+                {
+                    builder.Append(e.Result);
+                }
+                else
+                {
+                    this.tbStatus.Text = string.Format("Error Occurred -- {0} for call :{1}, Trying next", e.Error.Message, i);
+                }
                 // Each completion starts the next download, so the feeds are fetched one at a
                 // time, in order, into the shared builder.
                 this.AsynchronousCallServerTraditional(builder, i + 1);
@@ -69,6 +77,7 @@ public partial class MainWindow : Window
                 this.tbStatus.Text = string.Format("Error Occurred -- {0} for call :{1}, Trying next", ex.Message, i);
             }
         }
+        webClient.Dispose();
         MessageBox.Show(string.Format("Downloaded Successfully!!! Total Size : {0} chars.", builder.Length));
 
     }
@@ -98,12 +107,22 @@ public partial class MainWindow : Window
             }
         }
 
-        // WhenAll gives results in list order, so the text is appended in feed order 2 to 10 even
-        // though the downloads overlap.
-        string[] results = await TaskEx.WhenAll(list);
-        foreach (string result in results)
+        // The list keeps feed order, so the text is appended in feed order 2 to 10 even though the
+        // downloads overlap. A failed feed is skipped, as in the sequential download.
+        try
         {
-            builder.Append(result);
+            await TaskEx.WhenAll(list);
+        }
+        catch (Exception ex)
+        {
+            this.tbStatus.Text = string.Format("Error Occurred -- {0}, skipping the failed feeds", ex.Message);
+        }
+        foreach (Task<string> task in list)
+        {
+            if (task.Status == TaskStatus.RanToCompletion)
+            {
+                builder.Append(task.Result);
+            }
         }
         MessageBox.Show(string.Format("Downloaded Successfully!!! Total Size : {0} chars.", builder.Length));
     }
@@ -147,7 +166,8 @@ public partial class MainWindow : Window
     {
         long number = 2L;
         long largestPrime = 0L;
-        while (number <= long.MaxValue)
+        // The search stops at 100000, which takes a few seconds.
+        while (number <= 100000L)
         {
             // This is trial division. A number is prime when no smaller divisor divides it, which
             // leaves the divisor equal to the number. For example, 7 tries 2 through 6 and ends
@@ -180,10 +200,17 @@ public partial class MainWindow : Window
         {
             // This runs on the UI thread and DownloadString blocks it, so the window does not
             // repaint during the loop.
-            this.tbStatus.Text = string.Format("Calling Server [{0}]..... ", i);
-            string uri = string.Format(Feed, i);
-            string result = client.DownloadString(new Uri(uri));
-            builder.Append(result);
+            try
+            {
+                this.tbStatus.Text = string.Format("Calling Server [{0}]..... ", i);
+                string uri = string.Format(Feed, i);
+                string result = client.DownloadString(new Uri(uri));
+                builder.Append(result);
+            }
+            catch (Exception ex)
+            {
+                this.tbStatus.Text = string.Format("Error Occurred -- {0} for call :{1}, Trying next", ex.Message, i);
+            }
         }
         MessageBox.Show(string.Format("Downloaded Successfully!!! Total Size : {0} chars.", builder.Length));
     }
