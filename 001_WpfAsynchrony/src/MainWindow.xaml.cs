@@ -2,10 +2,7 @@ namespace WpfAsynchrony
 {
 using System;
 using System.Collections.Generic;
-using System.Diagnostics.CodeAnalysis;
 using System.Net;
-using System.Resources;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -15,10 +12,8 @@ using System.Windows.Threading;
 
 public partial class MainWindow : Window
 {
-    // Fields
     private const string Feed = "http://www.codeproject.com/webservices/articlerss.aspx?cat={0}";
 
-    // Methods
     public MainWindow()
     {
         this.InitializeComponent();
