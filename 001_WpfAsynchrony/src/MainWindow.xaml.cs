@@ -51,7 +51,7 @@ public partial class MainWindow : Window
         }
     }
 
-    public async Task AsynchronousCallServerMordernAsync()
+    public async Task AsynchronousCallServerModernAsync()
     {
         WebClient webClient = new WebClient();
         StringBuilder builder = new StringBuilder();
@@ -77,7 +77,7 @@ public partial class MainWindow : Window
 
     }
 
-    public async Task AsynchronousCallServerMordernParallelAsync()
+    public async Task AsynchronousCallServerModernParallelAsync()
     {
         List<Task<string>> list = new List<Task<string>>();
         StringBuilder builder = new StringBuilder();
@@ -124,12 +124,12 @@ public partial class MainWindow : Window
 
     private async void btnaSyncPres_Click(object sender, RoutedEventArgs e)
     {
-        await this.AsynchronousCallServerMordernAsync();
+        await this.AsynchronousCallServerModernAsync();
     }
 
     private async void btnaSyncPresParallel_Click(object sender, RoutedEventArgs e)
     {
-        await this.AsynchronousCallServerMordernParallelAsync();
+        await this.AsynchronousCallServerModernParallelAsync();
     }
 
     private void btnaSyncPrev_Click(object sender, RoutedEventArgs e)
