@@ -170,8 +170,7 @@ public partial class MainWindow : Window
             long divisor = 2L;
             while (divisor < number)
             {
-                long remainder = number % divisor;
-                if (remainder == 0L)
+                if (number % divisor == 0L)
                 {
                     break;
                 }

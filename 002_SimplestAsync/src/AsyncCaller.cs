@@ -12,7 +12,7 @@ namespace SimplestAsync
         /// </summary>
         public async Task GetTaskAsync(List<Task> tasks)
         {
-           var finishedTask = await TaskEx.WhenAny(tasks);
+           await TaskEx.WhenAny(tasks);
         }
     }
 }
